@@ -5,6 +5,63 @@ using System.Runtime.InteropServices;
 namespace TSMaster
 {
 	[StructLayout(LayoutKind.Sequential, Pack = 1)]
+	public struct TLIBCANFD
+	{
+		public byte FIdxChn;
+
+		public byte FIsTx;
+
+		public byte FIsDataFrame;
+
+		public byte FIsStdFrame;
+
+		public byte FIsEdl;
+
+		public byte FIsBrs;
+
+		public byte FDLC;
+
+		public int FIdentifier;
+
+		public long FTimeUs;
+
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
+		public byte[] FData;
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 1)]
+	public struct TLIBSystemVar
+	{
+		public long FTimeUs;
+
+		public int FType;
+
+		public uint FNameCapacity;
+
+		public uint FDataCapacity;
+
+		public IntPtr FName;
+
+		public IntPtr FData;
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 1)]
+	public struct TMPCANSignal
+	{
+		public byte FCANSgnType;
+
+		public byte FIsIntel;
+
+		public int FStartBit;
+
+		public int FLength;
+
+		public double FFactor;
+
+		public double FOffset;
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 1)]
 	public struct TMPDBECUProperties
 	{
 		public int FDBIndex;
