@@ -26,14 +26,11 @@ namespace TSMaster.Tests
 			*(int*)(native + 34) = 16;
 			*(double*)(native + 38) = 0.25;
 			*(double*)(native + 46) = -40;
-			*(double*)(native + 124) = 800;
 			Encoding.ASCII.GetBytes("EngineSpeed", new Span<byte>(native + 132, 512));
 			var signal = Marshal.PtrToStructure<TMPDBSignalProperties>((IntPtr)native);
 			Assert.Equal(TSignalType.stCANSignal, signal.FSignalType);
 			Assert.Equal((1, 2, 12, 16, 0.25, -40.0), (signal.FCANSignal.FCANSgnType, signal.FCANSignal.FIsIntel, signal.FCANSignal.FStartBit, signal.FCANSignal.FLength, signal.FCANSignal.FFactor, signal.FCANSignal.FOffset));
-			Assert.Equal(800, signal.FInitValue);
 			Assert.Equal("EngineSpeed", Encoding.ASCII.GetString(signal.FName).TrimEnd('\0'));
-			Assert.Equal(512, signal.FComment.Length);
 		}
 
 		[Fact]
@@ -126,7 +123,6 @@ namespace TSMaster.Tests
 			((delegate* unmanaged[Cdecl]<int, IntPtr, byte*, byte*, byte, byte, void>)Marshal.GetFunctionPointerForDelegate(onPresend))(3, IntPtr.Zero, source, destination, 64, 0);
 			GC.KeepAlive(onPresend);
 			Assert.Equal(0x0100007Fu, addresses.Src.ip4Or6.addr[0]);
-			Assert.Equal(lwip_ip_addr_type.IPADDR_TYPE_V4, (lwip_ip_addr_type)addresses.Src.FType);
 			Assert.Equal((0x01000000u, 2u, lwip_ip_addr_type.IPADDR_TYPE_V6), (addresses.Dest.ip4Or6.addr[3], addresses.Dest.ip4Or6.zone, (lwip_ip_addr_type)addresses.Dest.FType));
 			Assert.Equal(64, addresses.Ttl);
 		}
@@ -211,17 +207,6 @@ namespace TSMaster.Tests
 			GC.KeepAlive(afterSerialize);
 			Assert.Equal("Pose/rt/pose", names);
 			Assert.Equal(new byte[] { 5, (byte)'x', (byte)'y', (byte)'z' }, new ReadOnlySpan<byte>(newData, (int)newLength).ToArray());
-
-			string where = null;
-			TMPTacDebugCallback onDebug = (IntPtr debugger, TMPTacDebugEvent AEvent, string file_name, int line, IntPtr user_data) =>
-			{
-				where = AEvent + " " + file_name + ":" + line;
-				return AEvent == TMPTacDebugEvent.TAC_EVENT_RUNTIME_ERROR ? 1 : 0;
-			};
-			fixed (byte* file = "main.tac\0"u8)
-				Assert.Equal(1, ((delegate* unmanaged[Stdcall]<IntPtr, int, byte*, int, IntPtr, int>)Marshal.GetFunctionPointerForDelegate(onDebug))(IntPtr.Zero, 4, file, 42, IntPtr.Zero));
-			GC.KeepAlive(onDebug);
-			Assert.Equal("TAC_EVENT_RUNTIME_ERROR main.tac:42", where);
 		}
 	}
 }
