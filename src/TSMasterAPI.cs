@@ -867,11 +867,11 @@ namespace TSMaster
 	}
 
 	[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-	public delegate void solbevex_recv_callback(int sock, IntPtr p, ushort len);
+	public delegate void lwip_recv_callback(int sock, IntPtr p, ushort len);
 
 	[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-	public delegate void solbevex_tcp_ack_callback(int sock, IntPtr p, ushort len);
+	public delegate void lwip_tcp_ack_callback(int sock, IntPtr p, ushort len);
 
 	[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-	public delegate void solbevex_tcp_presend_callback(int sock, IntPtr p, ref Tip_addr_t src, ref Tip_addr_t dest, byte ttl, byte tos);
+	public delegate void lwip_tcp_presend_callback(int sock, IntPtr p, ref Tip_addr_t src, ref Tip_addr_t dest, byte ttl, byte tos);
 }

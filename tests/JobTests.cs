@@ -111,7 +111,7 @@ namespace TSMaster.Tests
 			Assert.Equal("ping"u8.ToArray(), received);
 
 			var addresses = (Src: new Tip_addr_t(), Dest: new Tip_addr_t(), Ttl: (byte)0);
-			solbevex_tcp_presend_callback onPresend = (int sock, IntPtr p, ref Tip_addr_t src, ref Tip_addr_t dest, byte ttl, byte tos) => addresses = (src, dest, ttl);
+			lwip_tcp_presend_callback onPresend = (int sock, IntPtr p, ref Tip_addr_t src, ref Tip_addr_t dest, byte ttl, byte tos) => addresses = (src, dest, ttl);
 			byte* source = stackalloc byte[24];
 			byte* destination = stackalloc byte[24];
 			new Span<byte>(source, 24).Clear();
